@@ -1465,6 +1465,7 @@ namespace JalvoRia.VBReport7
 						0.33F * m_nZoom / 100,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -1596,6 +1597,7 @@ namespace JalvoRia.VBReport7
 						0.33F * m_nZoom / 100,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -1720,6 +1722,7 @@ namespace JalvoRia.VBReport7
 						0.33F * m_nZoom / 100,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -1854,6 +1857,7 @@ namespace JalvoRia.VBReport7
 						0.33F * m_nZoom / 100,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -1984,6 +1988,7 @@ namespace JalvoRia.VBReport7
 						1.016F * m_nZoom / 100,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2113,6 +2118,7 @@ namespace JalvoRia.VBReport7
 						m_fElement,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2222,6 +2228,7 @@ namespace JalvoRia.VBReport7
 						m_fElement,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2332,6 +2339,7 @@ namespace JalvoRia.VBReport7
 						m_fElement,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2445,6 +2453,7 @@ namespace JalvoRia.VBReport7
 						m_fPoint / 6F,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2503,6 +2512,7 @@ namespace JalvoRia.VBReport7
 						m_fElement,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2553,6 +2563,7 @@ namespace JalvoRia.VBReport7
 						m_fElement,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
@@ -2618,6 +2629,7 @@ namespace JalvoRia.VBReport7
 						m_fElement,
 						fxDpi
 					);
+					if (nMilliUnit == Unit.Pixel) fElement = (float)Math.Round(fElement);
 					if ((nMilliUnit == Unit.Pixel) && (int)fElement == 0)
 					{
 						fElement = 1;
