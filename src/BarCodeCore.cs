@@ -265,39 +265,13 @@ namespace JalvoRia.VBReport7
 			switch ((BarCodeType)m_nType)
 			{
 				case BarCodeType.JAN13:
-					sbModules.Append('0', 11);
-					sbModules.Append("202");
-					for (int i = 1; i < 7; i++)
-						sbModules.Append(JANDigit(m_strNativeValue[i], m_strJANParity[m_strNativeValue[0] - '0'][i - 1] == '1'));
-					sbModules.Append("02020");
-					for (int i = 7; i < 13; i++)
-						sbModules.Append(JANRightDigit(m_strNativeValue[i]));
-					sbModules.Append("202");
-					sbModules.Append('0', 7);
+					AppendEAN(sbModules, 11, m_strNativeValue.Substring(1), m_strJANParity[m_strNativeValue[0] - '0'], false);
 					break;
 				case BarCodeType.JAN8:
-					sbModules.Append('0', 7);
-					sbModules.Append("202");
-					for (int i = 0; i < 4; i++)
-						sbModules.Append(JANDigit(m_strNativeValue[i], false));
-					sbModules.Append("02020");
-					for (int i = 4; i < 8; i++)
-						sbModules.Append(JANRightDigit(m_strNativeValue[i]));
-					sbModules.Append("202");
-					sbModules.Append('0', 7);
+					AppendEAN(sbModules, 7, m_strNativeValue, "0000", false);
 					break;
 				case BarCodeType.UPCA:
-					sbModules.Append('0', 7);
-					sbModules.Append("202");
-					sbModules.Append(JANDigit(m_strNativeValue[0], false).Replace('1', '2'));
-					for (int i = 1; i < 6; i++)
-						sbModules.Append(JANDigit(m_strNativeValue[i], false));
-					sbModules.Append("02020");
-					for (int i = 6; i < 11; i++)
-						sbModules.Append(JANRightDigit(m_strNativeValue[i]));
-					sbModules.Append(JANRightDigit(m_strNativeValue[11]).Replace('1', '2'));
-					sbModules.Append("202");
-					sbModules.Append('0', 7);
+					AppendEAN(sbModules, 7, m_strNativeValue, "000000", true);
 					break;
 				case BarCodeType.UPCE:
 					string strParity = m_strUPCEParity[chCheck - '0'];
@@ -316,6 +290,26 @@ namespace JalvoRia.VBReport7
 			m_Pattern = new byte[sbModules.Length];
 			for (int i = 0; i < sbModules.Length; i++)
 				m_Pattern[i] = (byte)(sbModules[i] - '0');
+		}
+		//左クワイエットゾーン、ガードバー、左側 (パリティ指定)・右側キャラクタ、右クワイエットゾーン
+		//UPC-A は最初と最後の桁もガードバーの長さ
+		private static void AppendEAN(StringBuilder sbModules, int nQuiet, string strDigits, string strParity, bool bLongEnds)
+		{
+			int nHalf = strDigits.Length / 2;
+			sbModules.Append('0', nQuiet);
+			sbModules.Append("202");
+			for (int i = 0; i < strDigits.Length; i++)
+			{
+				if (i == nHalf)
+					sbModules.Append("02020");
+				string strModules = i < nHalf ?
+					JANDigit(strDigits[i], strParity[i] == '1') : JANRightDigit(strDigits[i]);
+				if (bLongEnds && (i == 0 || i == strDigits.Length - 1))
+					strModules = strModules.Replace('1', '2');
+				sbModules.Append(strModules);
+			}
+			sbModules.Append("202");
+			sbModules.Append('0', 7);
 		}
 		//左側キャラクタ (奇数 / 偶数パリティ)
 		private static string JANDigit(char chDigit, bool bEven)
