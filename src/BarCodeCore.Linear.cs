@@ -252,7 +252,8 @@ namespace JalvoRia.VBReport7
 			string strValue = m_strValue;
 			StringBuilder sbText = new StringBuilder();
 			int nCodeSet = m_nCodeSet;
-			if (strValue.Length == 0)
+			//FNC1 の印と同じ文字は表せない
+			if (strValue.Length == 0 || strValue.IndexOf(m_chFNC1) >= 0)
 			{
 				SetError(BarCodeErrorNo.Value);
 				return;
