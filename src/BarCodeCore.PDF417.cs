@@ -154,7 +154,8 @@ namespace JalvoRia.VBReport7
 			listCodewords[0] = nDataCount;
 			listCodewords.AddRange(PDFErrorCorrection(listCodewords, nECCount));
 
-			int nWidth = 17 * (nColumn + (m_nPDFModel == 1 ? 2 : 4)) + 1;
+			bool bTruncated = m_nPDFModel == 1;
+			int nWidth = 17 * (nColumn + (bTruncated ? 2 : 4)) + 1;
 			m_Pattern = new byte[nWidth * nRow];
 			for (int r = 0; r < nRow; r++)
 			{
@@ -167,7 +168,7 @@ namespace JalvoRia.VBReport7
 				for (int c = 0; c < nColumn; c++)
 					nPos = PDFPutModules(nPos, m_nPDFSymbols[nCluster, listCodewords[r * nColumn + c]], 17);
 				//トランケートは右の行指示子なし、ストップは1モジュールのバー
-				if (m_nPDFModel == 1)
+				if (bTruncated)
 					PDFPutModules(nPos, 1, 1);
 				else
 					PDFPutModules(PDFPutModules(nPos, m_nPDFSymbols[nCluster, nIndicator[(nCluster + 2) % 3]], 17), 0x3FA29, 18);
@@ -394,9 +395,13 @@ namespace JalvoRia.VBReport7
 						break;
 				}
 			}
-			//奇数個は 29 (PS/AL) で埋める
+			//奇数個は 29 で埋める (句読点サブモードでは AL で大文字に戻る)
 			if (listValues.Count % 2 != 0)
+			{
 				listValues.Add(29);
+				if (nSubMode == 3)
+					nSubMode = 0;
+			}
 			for (int j = 0; j < listValues.Count; j += 2)
 				listCodewords.Add(30 * listValues[j] + listValues[j + 1]);
 			return nSubMode;

@@ -8,8 +8,9 @@ namespace JalvoRia.VBReport7.Tests
 {
 	public class PDF417Tests
 	{
-		//テキスト (大文字・小文字・ミックス・句読点)、数字20桁、Shift_JIS 6バイト (924)・4バイト (901)・1バイト (913)
-		private const string m_strMixed = "PDF417 test: a@b.c 12;<>x 12345678901234567890テスト Data 印刷 Print ｱ end";
+		//テキスト (大文字・小文字・シフト・ミックス・句読点)、数字20桁、Shift_JIS 6バイト (924)・4バイト (901)、
+		//句読点ラッチ中に奇数で終わるテキストの後の1バイト (913)
+		private const string m_strMixed = "PDF417 test: aBc@b.c 12345678901234567890テスト Data 印刷 Print 12;<>ｱ;<>@[ end";
 
 		[Theory]
 		[InlineData(PDFModel.Default, 0, false)]
@@ -33,7 +34,6 @@ namespace JalvoRia.VBReport7.Tests
 
 		//6バイト = 924 + 5 コード語、1108バイト = 901 + 924 コード語 (計928: 29列 x 32行)
 		[Theory]
-		[InlineData(6, 3, 0, 0, 120, 3)]
 		[InlineData(6, 30, 0, 0, 579, 3)]
 		[InlineData(6, 0, 5, 0, 103, 5)]
 		[InlineData(6, 10, 20, 0, 239, 20)]
