@@ -121,10 +121,10 @@ namespace JalvoRia.VBReport7
 				if (value == null) return;
 				barCodeErrorNo = BarCodeErrorNo.NoError;
 				m_strValue = value;
+				m_bUseValue = true; //2003/09/18  QR/PDF用
 				CreatePattern();
 				SetError();
 				CalcBarCodeSize();
-				m_bUseValue = true; //2003/09/18  QR/PDF用
 			}
 			get { return m_strValue; }
 		}

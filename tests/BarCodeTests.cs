@@ -27,6 +27,16 @@ namespace JalvoRia.VBReport7.Tests
 		}
 
 		[Fact]
+		public void ValueSetAfterValueBIsTheData()
+		{
+			BarCode barCode = new BarCode();
+			barCode.Type = BarCodeType.PDF417;
+			barCode.ValueB = new byte[] { 0x41, 0x42 };
+			barCode.Value = "CD";
+			Assert.Equal("CD", Reader.Read(barCode, BarcodeFormat.PDF_417).Text);
+		}
+
+		[Fact]
 		public void MetafileHasTheSizeOfTheSymbol()
 		{
 			BarCode barCode = new BarCode();
