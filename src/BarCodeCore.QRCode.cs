@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Text;
 
 namespace JalvoRia.VBReport7
@@ -241,7 +242,7 @@ namespace JalvoRia.VBReport7
 				byteCodewords[i] = (byte)((i - nData - nBlocks * nEC) % 2 == 0 ? 0xEC : 0x11);
 			QRBuildMatrix(nVersion, byteCodewords);
 			m_Pattern = m_byteQRModule;
-			m_PatternSize = new System.Drawing.Size(m_nQRSize, m_nQRSize);
+			m_PatternSize = new Size(m_nQRSize, m_nQRSize);
 			m_strNativeValue = GetSourceText();
 			m_nQRAutoType = nVersion;
 		}
