@@ -9,9 +9,9 @@ namespace JalvoRia.VBReport7
 	internal partial class BarCodeCore
 	{
 		#region QRCode
-		private const int QR_INF = int.MaxValue / 4;
+		private static readonly int m_nQRInfinity = int.MaxValue / 4;
 		//英数字モードの文字 (値 0-44)
-		private const string QR_ALNUM = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ $%*+-./:";
+		private static readonly string m_strQRAlnum = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ $%*+-./:";
 		//文字数指示子のビット数 [数字, 英数字, 8ビットバイト, 漢字][型番 1-9, 10-26, 27-40]
 		private static readonly int[,] m_nQRCountBits = { { 10, 12, 14 }, { 9, 11, 13 }, { 8, 16, 16 }, { 8, 10, 12 } };
 		//モデル2 ブロック数 [レベル L, M, Q, H][型番 1-40]
@@ -196,11 +196,11 @@ namespace JalvoRia.VBReport7
 						case 1:
 							if (i + 1 < j)
 							{
-								QRAddBits(listBit, QR_ALNUM.IndexOf((char)nUnits[i]) * 45 + QR_ALNUM.IndexOf((char)nUnits[i + 1]), 11);
+								QRAddBits(listBit, m_strQRAlnum.IndexOf((char)nUnits[i]) * 45 + m_strQRAlnum.IndexOf((char)nUnits[i + 1]), 11);
 								i++;
 							}
 							else
-								QRAddBits(listBit, QR_ALNUM.IndexOf((char)nUnits[i]), 6);
+								QRAddBits(listBit, m_strQRAlnum.IndexOf((char)nUnits[i]), 6);
 							break;
 						case 2:
 							QRAddBits(listBit, nUnits[i], nUnits[i] >= 0x100 ? 16 : 8);
@@ -284,7 +284,7 @@ namespace JalvoRia.VBReport7
 			for (int u = nStart; ; u++)
 			{
 				//ここでセグメントを閉じた場合の最小
-				int nClosed = QR_INF;
+				int nClosed = m_nQRInfinity;
 				int nClosedMode = 0;
 				for (int m = 0; m < 4; m++)
 				{
@@ -309,8 +309,8 @@ namespace JalvoRia.VBReport7
 					nPrev[u, m] = nClosedMode;
 					if (nECI >= 0)
 						nCost[m] = nClosed + (nECI < 0x80 ? 12 : nECI < 0x4000 ? 20 : 28) * 6 + nHeader[m];
-					else if (nChar == QR_INF)
-						nCost[m] = QR_INF;
+					else if (nChar == m_nQRInfinity)
+						nCost[m] = m_nQRInfinity;
 					else if (nCost[m] < nClosed + nHeader[m])
 					{
 						nPrev[u, m] = m;
@@ -334,13 +334,13 @@ namespace JalvoRia.VBReport7
 			switch (nMode)
 			{
 				case 0:
-					return nUnit >= '0' && nUnit <= '9' ? 20 : QR_INF;
+					return nUnit >= '0' && nUnit <= '9' ? 20 : m_nQRInfinity;
 				case 1:
-					return nUnit < 0x80 && QR_ALNUM.IndexOf((char)nUnit) >= 0 ? 33 : QR_INF;
+					return nUnit < 0x80 && m_strQRAlnum.IndexOf((char)nUnit) >= 0 ? 33 : m_nQRInfinity;
 				case 2:
 					return nUnit < 0x100 ? 48 : 96;
 				default:
-					return nUnit >= 0x8140 && nUnit <= 0x9FFC || nUnit >= 0xE040 && nUnit <= 0xEBBF ? 78 : QR_INF;
+					return nUnit >= 0x8140 && nUnit <= 0x9FFC || nUnit >= 0xE040 && nUnit <= 0xEBBF ? 78 : m_nQRInfinity;
 			}
 		}
 		private static void QRAddBits(List<bool> listBit, int nValue, int nLength)

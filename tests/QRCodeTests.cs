@@ -7,7 +7,7 @@ namespace JalvoRia.VBReport7.Tests
 {
 	public class QRCodeTests
 	{
-		private const string MixedValue = "Order 0123456789 ABC-42 qty 7 東京都千代田区 備考";
+		private static readonly string m_strMixedValue = "Order 0123456789 ABC-42 qty 7 東京都千代田区 備考";
 
 		private static BarCode NewQR(QRModel model, QRVersion version, QRLevel level)
 		{
@@ -33,11 +33,11 @@ namespace JalvoRia.VBReport7.Tests
 		{
 			BarCode barCode = NewQR(QRModel.Model2, version, level);
 			barCode.QRMask = mask;
-			barCode.Value = MixedValue;
+			barCode.Value = m_strMixedValue;
 			Assert.Equal(BarCodeErrorNo.NoError, barCode.BarCodeErrorNo);
 			Result result = Reader.Read(barCode, BarcodeFormat.QR_CODE);
 			Assert.NotNull(result);
-			Assert.Equal(MixedValue, result.Text);
+			Assert.Equal(m_strMixedValue, result.Text);
 			Assert.Equal(level.ToString().Substring(5), result.ResultMetadata[ResultMetadataType.ERROR_CORRECTION_LEVEL].ToString());
 		}
 
