@@ -305,33 +305,16 @@ namespace JalvoRia.VBReport7
 				switch (nSubMode)
 				{
 					case 0:
-						if (bUpper)
+					case 1:
+						if (nSubMode == 0 ? bUpper : bLower)
 						{
-							listValues.Add(ch == ' ' ? 26 : ch - 'A');
+							listValues.Add(ch == ' ' ? 26 : ch - (nSubMode == 0 ? 'A' : 'a'));
 							i++;
 						}
 						else if (bLower)
 						{
 							listValues.Add(27);
 							nSubMode = 1;
-						}
-						else if (nMixed >= 0)
-						{
-							listValues.Add(28);
-							nSubMode = 2;
-						}
-						else
-						{
-							listValues.Add(29);
-							listValues.Add(nPunct);
-							i++;
-						}
-						break;
-					case 1:
-						if (bLower)
-						{
-							listValues.Add(ch == ' ' ? 26 : ch - 'a');
-							i++;
 						}
 						else if (bUpper)
 						{
