@@ -32,25 +32,6 @@ namespace JalvoRia.VBReport7
 			}
 			m_Pattern = lstPattern.ToArray();
 		}
-		//固定長の数字にチェックデジット (CheckCharMode に従う)。エラー時は null
-		private string FixedDigits(int nLength)
-		{
-			string strValue = m_strValue;
-			if (!IsDigits(strValue) ||
-				(strValue.Length != nLength + 1 && (!m_bCheckCharMode || strValue.Length != nLength)))
-			{
-				SetError(BarCodeErrorNo.Value);
-				return null;
-			}
-			string strData = strValue.Substring(0, nLength);
-			char chCheck = (char)('0' + CheckDigitMod10W3(strData));
-			if (!m_bCheckCharMode && strValue[nLength] != chCheck)
-			{
-				SetError(BarCodeErrorNo.CheckDigit);
-				return null;
-			}
-			return strData + chCheck;
-		}
 		#endregion
 		#region ITF
 		//数字 0-9 のナロー/ワイド (5 エレメント)

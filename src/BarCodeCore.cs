@@ -199,6 +199,27 @@ namespace JalvoRia.VBReport7
 			}
 			return (10 - nSum % 10) % 10;
 		}
+		//固定長の数字にチェックデジット (CheckCharMode に従う)。エラー時は null
+		private string FixedDigits(int nLength)
+		{
+			string strValue = m_strValue;
+			if (!IsDigits(strValue) ||
+				(strValue.Length != nLength + 1 && (!m_bCheckCharMode || strValue.Length != nLength)))
+			{
+				SetError(BarCodeErrorNo.Value);
+				return null;
+			}
+			string strData = strValue.Substring(0, nLength);
+			//UPC-E は UPC-A に展開して計算
+			char chCheck = (char)('0' + CheckDigitMod10W3(
+				(BarCodeType)m_nType == BarCodeType.UPCE ? ExpandUPCE(strData) : strData));
+			if (!m_bCheckCharMode && strValue[nLength] != chCheck)
+			{
+				SetError(BarCodeErrorNo.CheckDigit);
+				return null;
+			}
+			return strData + chCheck;
+		}
 		//QR/PDF用: Value は Shift_JIS のバイト列、ValueB はそのまま
 		private byte[] GetSourceBytes()
 		{
@@ -241,26 +262,16 @@ namespace JalvoRia.VBReport7
 					nLength = 11;
 					break;
 			}
-			string strValue = m_strValue;
-			if (!IsDigits(strValue) ||
-				(strValue.Length != nLength && strValue.Length != nLength + 1) ||
-				(!m_bCheckCharMode && strValue.Length != nLength + 1) ||
-				((BarCodeType)m_nType == BarCodeType.UPCE && strValue[0] != '0' && strValue[0] != '1'))
+			if ((BarCodeType)m_nType == BarCodeType.UPCE && m_strValue.Length > 0 &&
+				m_strValue[0] != '0' && m_strValue[0] != '1')
 			{
 				SetError(BarCodeErrorNo.Value);
 				return;
 			}
-			string strData = strValue.Substring(0, nLength);
-			string strCheckSource = strData;
-			if ((BarCodeType)m_nType == BarCodeType.UPCE)
-				strCheckSource = ExpandUPCE(strData);
-			char chCheck = (char)('0' + CheckDigitMod10W3(strCheckSource));
-			if (!m_bCheckCharMode && strValue[nLength] != chCheck)
-			{
-				SetError(BarCodeErrorNo.CheckDigit);
-				return;
-			}
-			m_strNativeValue = strData + chCheck;
+			string strDigits = FixedDigits(nLength);
+			if (strDigits == null) return;
+			m_strNativeValue = strDigits;
+			char chCheck = strDigits[nLength];
 			StringBuilder sbModules = new StringBuilder();
 			switch ((BarCodeType)m_nType)
 			{
