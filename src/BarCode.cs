@@ -1135,7 +1135,7 @@ namespace JalvoRia.VBReport7
 		{
 			set
 			{
-				m_Font = value;
+				m_Font = (Font)value.Clone();
 				CalcBarCodeSize();
 			}
 			get { return (Font)m_Font.Clone(); }
@@ -1207,9 +1207,11 @@ namespace JalvoRia.VBReport7
 			g.Clear(m_clrBackColor);
 			g.FillRectangle(m_brBackColor, 0, 0, ImageSize.Width, ImageSize.Height);
 			Draw(g, false);
+			g.Dispose();
 			if (setDpi && m_nUnit == Unit.Pixel)
 				image.SetResolution(fxDpi, fyDpi);
 			Bitmap copyImage = (Bitmap)image.Clone();
+			image.Dispose();
 			return copyImage;
 		}
 		public Metafile GetMetafile()
@@ -1239,6 +1241,7 @@ namespace JalvoRia.VBReport7
 			Draw(g, false);
 			g.Dispose();
 			Metafile Clone = (Metafile)metaFile.Clone();
+			metaFile.Dispose();
 			return Clone;
 		}
 		public float GetScaleHeight(Unit unit)
@@ -2722,17 +2725,21 @@ namespace JalvoRia.VBReport7
 						strMessage += "-";
 						strMessage += m_strNativeValue.Substring(43, 1);
 						i = 33;
+						if (m_nRotate == Rotate.Rotate90 || m_nRotate == Rotate.Rotate270)
+							fResWidth = m_BarCodeSize.Height;
+						else
+							fResWidth = m_BarCodeSize.Width;
 						if (nMilliUnit == Unit.Pixel)
 						{
 							fITFBearer = x = (m_ConvertUnits.ConvertUnit(
 								Unit.Millimeter,
 								Unit.Pixel,
-								m_BarCodeSize.Width,
-								m_fxDpi) - fMessageWidth * i) / 2F;
+								fResWidth,
+								fxDpi) - fMessageWidth * i) / 2F;
 						}
 						else
 						{
-							fITFBearer = x = (m_BarCodeSize.Width - fMessageWidth * i) / 2F;
+							fITFBearer = x = (fResWidth - fMessageWidth * i) / 2F;
 						}
 						y = fBarHeight;
 						for (nPattern = 0; nPattern < i; nPattern++)
@@ -2763,11 +2770,11 @@ namespace JalvoRia.VBReport7
 			{
 				if (m_nBlackRatio != 100)
 				{
-					fxD = (ex - sx) * (m_nBlackRatio - 100F) / 10000F;
+					fxD = ex * (m_nBlackRatio - 100F) / 10000F;
 					fxCut = fxD / 2F;
 					fxD = fxCut - fxD;
 					sx += fxD;
-					ex += fxCut;
+					ex += fxCut * 2F;
 				}
 			}
 			RectangleF rc = new RectangleF(sx, sy, ex, ey);
@@ -2803,6 +2810,7 @@ namespace JalvoRia.VBReport7
 			mtx.Translate(fOldWidth / 2 + fXPrintPos, fOldHeight / 2 + fYPrintPos, MatrixOrder.Append);
 			g.Transform = mtx;
 			g.FillRectangle(m_brBarColor, rc);
+			mtx.Dispose();
 		}
 		private void DrawString(
 			Graphics g,
@@ -2825,6 +2833,7 @@ namespace JalvoRia.VBReport7
 			);
 			g.TextRenderingHint = m_nTextRenderingHint;
 			g.DrawString(str, f, m_brBarColor, locate);
+			f.Dispose();
 		}
 		//缯建•一/・?イ・絶ぎ黎撃	2003/05/19	Matrix対応
 		private void CreatePattern()
@@ -2949,6 +2958,7 @@ namespace JalvoRia.VBReport7
 				return;
 			}
 			if (m_fBarWidth != 0) CalcBarWidth();
+			Font oldFont = m_Font;
 			m_nWideBarCount = m_nGapCount = 0;
 			int c = 0;
 			float fFontSize = m_fFontSize;
@@ -3155,12 +3165,12 @@ namespace JalvoRia.VBReport7
 					if (fBlackMagnify != 0 || fWhiteMagnify != 0)
 					{
 						fBlackMagnify = m_ConvertUnits.ConvertUnit(
-							m_nUnit,
+							Unit.Pixel,
 							Unit.Millimeter,
 							m_nBlackBarRevision,
 							fxDpi);
 						fWhiteMagnify = m_ConvertUnits.ConvertUnit(
-							m_nUnit,
+							Unit.Pixel,
 							Unit.Millimeter,
 							m_nWhiteBarRevision,
 							fxDpi);
@@ -3252,12 +3262,12 @@ namespace JalvoRia.VBReport7
 					if (fBlackMagnify != 0 || fWhiteMagnify != 0)
 					{
 						fBlackMagnify = m_ConvertUnits.ConvertUnit(
-							m_nUnit,
+							Unit.Pixel,
 							Unit.Millimeter,
 							m_nBlackBarRevision,
 							fxDpi);
 						fWhiteMagnify = m_ConvertUnits.ConvertUnit(
-							m_nUnit,
+							Unit.Pixel,
 							Unit.Millimeter,
 							m_nWhiteBarRevision,
 							fxDpi);
@@ -3282,11 +3292,13 @@ namespace JalvoRia.VBReport7
 				fWidth = fHeight;
 				fHeight = z;
 			}
+			if (oldFont != m_Font) oldFont.Dispose();
 			m_BarCodeSize = new SizeF(fWidth, fHeight);
 		}
 		private void CalcBarWidth()
 		{
 			if (m_fBarWidth <= 0) return;
+			BarCodeErrorNo nErrorNo = barCodeErrorNo;
 			float fZoomBase = 0;
 			int i = 100;
 			float fBarSize = m_fBarWidth;
@@ -3518,6 +3530,7 @@ namespace JalvoRia.VBReport7
 					m_fElement = dCharGap;
 					break;
 			}
+			barCodeErrorNo = nErrorNo;
 		}
 		private void CalcZoom(int nZoom, bool bZoom)
 		{

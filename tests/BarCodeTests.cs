@@ -69,6 +69,21 @@ namespace JalvoRia.VBReport7.Tests
 			}
 		}
 
+		//BarWidth からの倍率計算がエラー番号を消さない (QR Code の後の JAN13 は値のエラーでもサイズ計算に進む)
+		[Fact]
+		public void ErrorNumberStaysWhenBarWidthIsSet()
+		{
+			BarCode barCode = new BarCode();
+			barCode.BarWidth = 150;
+			barCode.Zoom = 300;
+			Assert.Equal(BarCodeErrorNo.ZoomOver, barCode.BarCodeErrorNo);
+			barCode.Type = BarCodeType.QRCode;
+			barCode.Value = "QR";
+			barCode.Type = BarCodeType.JAN13;
+			barCode.Value = "49012345678A";
+			Assert.Equal(BarCodeErrorNo.Value, barCode.BarCodeErrorNo);
+		}
+
 		[Fact]
 		public void ScaleIsGivenInPixelsAndMillimetresAndSwappedByRotate90()
 		{

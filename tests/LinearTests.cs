@@ -64,6 +64,64 @@ namespace JalvoRia.VBReport7.Tests
 			Assert.Equal("", barCode.NativeValue);
 		}
 
+		//ミリ単位の太らせ: エレメント 0.5291667mm は 96dpi で 2 ピクセル
+		[Fact]
+		public void BlackRatioInMillimetresIsReadBack()
+		{
+			BarCode barCode = new BarCode();
+			barCode.Type = BarCodeType.Code128;
+			barCode.Unit = Unit.Millimeter;
+			barCode.Element = 0.5291667F;
+			barCode.BlackRatio = 150;
+			barCode.Value = "VBREPORT7-BLACKRATIO-0123456789";
+			Assert.Equal("VBREPORT7-BLACKRATIO-0123456789", Reader.Read(barCode, BarcodeFormat.CODE_128).Text);
+		}
+
+		//"ABC" は 68 モジュール (スタート・3 文字・チェック 各 11、ストップ 13): 補正 1 ピクセルずつで 68 ピクセル広がる
+		[Fact]
+		public void BarRevisionInMillimetresIsInPixels()
+		{
+			BarCode barCode = new BarCode();
+			barCode.Type = BarCodeType.Code128;
+			barCode.Unit = Unit.Millimeter;
+			barCode.Value = "ABC";
+			float fWidth = barCode.GetScaleWidth(Unit.Pixel);
+			barCode.BlackBarRevisionValue = 1;
+			barCode.WhiteBarRevisionValue = 1;
+			Assert.Equal(fWidth + 68F, barCode.GetScaleWidth(Unit.Pixel), 2);
+		}
+
+		//90 度回転を戻した画像で、文字の左端がバーの下の同じ位置にある
+		[Fact]
+		public void ConveniTextIsCentredWhenRotated()
+		{
+			BarCode barCode = new BarCode();
+			barCode.Type = BarCodeType.EAN128CONVENI;
+			barCode.Value = "9112345678901234567890123456789012345678901";
+			using (Bitmap bitmap = barCode.GetBitmap())
+			{
+				barCode.Rotate = Rotate.Rotate90;
+				using (Bitmap rotated = barCode.GetBitmap())
+				{
+					rotated.RotateFlip(RotateFlipType.Rotate270FlipNone);
+					Assert.Equal(bitmap.Size, rotated.Size);
+					Assert.InRange(TextLeft(rotated) - TextLeft(bitmap), -1, 1);
+				}
+			}
+		}
+
+		private static int TextLeft(Bitmap bitmap)
+		{
+			for (int x = 0; x < bitmap.Width; x++)
+			{
+				for (int y = bitmap.Height * 3 / 4; y < bitmap.Height; y++)
+				{
+					if (bitmap.GetPixel(x, y).R < 128) return x;
+				}
+			}
+			return -1;
+		}
+
 		//データ "314-15926"、開始・終了 a (A = 16) の手計算
 		[Fact]
 		public void CodabarCheckCharacters()
