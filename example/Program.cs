@@ -23,7 +23,12 @@ namespace JalvoRia.VBReport7.Example
 			for (int i = 3; i < args.Length; i++)
 			{
 				int nPos = args[i].IndexOf('=');
-				PropertyInfo property = typeof(BarCode).GetProperty(args[i].Substring(0, nPos));
+				PropertyInfo property = nPos < 0 ? null : typeof(BarCode).GetProperty(args[i].Substring(0, nPos));
+				if (property == null)
+				{
+					Console.Error.WriteLine("unknown property: " + args[i]);
+					return 2;
+				}
 				string strValue = args[i].Substring(nPos + 1);
 				object value;
 				if (property.PropertyType.IsEnum)
