@@ -648,7 +648,7 @@ namespace JalvoRia.VBReport7
 			set
 			{
 				if (m_chStartChar == value) return;
-				m_chStartChar = (char)97;  //a
+				m_chStartChar = 'a';
 				
 				if (value == 'a' || value == 'b' || value == 'c' || 
 						value == 'd' || value == 'A' || value == 'B' || 
@@ -666,7 +666,7 @@ namespace JalvoRia.VBReport7
 			set
 			{
 				if (m_chStopChar == value) return;
-				m_chStopChar = (char)97; // a
+				m_chStopChar = 'a';
 				if (value == 'a' || value == 'b' || value == 'c' || 
 						value == 'd' || value == 'A' || value == 'B' ||
 						value == 'C' || value == 'D' || value == 't' || 
