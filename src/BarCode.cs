@@ -780,11 +780,7 @@ namespace JalvoRia.VBReport7
 					return QRVersion.VersionAuto;
 				if (m_nQRVersion != 0)
 					return m_nQRVersion;
-				int nQRVersion = 0;
-
-				nQRVersion = bcCore.QRAutoType; 
-				
-				return (QRVersion)nQRVersion;
+				return (QRVersion)bcCore.QRAutoType;
 			}
 		}
 		public QRLevel QRLevel
