@@ -2845,7 +2845,6 @@ namespace JalvoRia.VBReport7
 				case BarCodeType.UPCE:
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 
@@ -2855,7 +2854,6 @@ namespace JalvoRia.VBReport7
 				case BarCodeType.ITF:
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 
@@ -2865,14 +2863,12 @@ namespace JalvoRia.VBReport7
 					bcCore.StopChar = (new string(m_chStopChar, 1));
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 
 				case BarCodeType.Code39:
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 
@@ -2881,14 +2877,12 @@ namespace JalvoRia.VBReport7
 					bcCore.CodeSet = (int)m_nCodeSet;
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 
 				case BarCodeType.CustomBarcode:
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 				//2003/05/19  Matrix Bit/Byteローコードの便宜上ドット数だけで宣言する
@@ -2905,7 +2899,6 @@ namespace JalvoRia.VBReport7
 					else
 						bcCore.ValueB = m_byteValue;
 					m_PatternSize = bcCore.GetMatrixPatternSize();
-					m_Pattern = new Byte[m_PatternSize.Height * m_PatternSize.Width];
 					m_Pattern = bcCore.GetMatrixPattern();
 					break;
 				case BarCodeType.PDF417:
@@ -2919,14 +2912,12 @@ namespace JalvoRia.VBReport7
 					else
 						bcCore.ValueB = m_byteValue;
 					m_PatternSize = bcCore.GetMatrixPatternSize();
-					m_Pattern = new Byte[m_PatternSize.Height * m_PatternSize.Width];
 					m_Pattern = bcCore.GetMatrixPattern();
 					break;
 				case BarCodeType.EAN128CONVENI:
 					bcCore.CodeSet = (int)m_nCodeSet;
 					bcCore.Value = m_strValue;
 					m_nPatternSize = bcCore.GetPatternSize();
-					m_Pattern = new Byte[m_nPatternSize];
 					m_Pattern = bcCore.GetPattern();
 					break;
 			}
