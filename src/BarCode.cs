@@ -728,7 +728,7 @@ namespace JalvoRia.VBReport7
 					SetError();
 					return;
 				}
-				if (value == QRModel.Model1 && (int)m_nQRVersion > 14)
+				if (value == QRModel.Model1 && m_nQRVersion > QRVersion.Version14)
 				{
 					barCodeErrorNo = BarCodeErrorNo.QRModel;
 					SetError();
@@ -753,13 +753,13 @@ namespace JalvoRia.VBReport7
 					SetError();
 					return;
 				}
-				if (m_nQRModel == QRModel.Model1 && (int)value > 14)
+				if (m_nQRModel == QRModel.Model1 && value > QRVersion.Version14)
 				{
 					barCodeErrorNo = BarCodeErrorNo.QRVersion;
 					SetError();
 					return;
 				}
-				if ((int)m_nQRConnect != 0 && (int)value == 0)
+				if (m_nQRConnect != QRConnect.NotConnect && value == QRVersion.VersionAuto)
 				{
 					barCodeErrorNo = BarCodeErrorNo.QRVersion;
 					SetError();
@@ -778,7 +778,7 @@ namespace JalvoRia.VBReport7
 			{
 				if (m_nType != BarCodeType.QRCode)
 					return QRVersion.VersionAuto;
-				if (m_nQRVersion != 0)
+				if (m_nQRVersion != QRVersion.VersionAuto)
 					return m_nQRVersion;
 				return (QRVersion)bcCore.QRAutoType;
 			}
@@ -833,7 +833,7 @@ namespace JalvoRia.VBReport7
 					SetError();
 					return;
 				}
-				if (m_nQRVersion == 0 && value != 0)
+				if (m_nQRVersion == QRVersion.VersionAuto && value != QRConnect.NotConnect)
 				{
 					barCodeErrorNo = BarCodeErrorNo.QRConnect;
 					SetError();
