@@ -1483,7 +1483,7 @@ namespace JalvoRia.VBReport7
 						fBarHeight = m_ConvertUnits.ConvertUnit(
 							Unit.Millimeter,
 							nMilliUnit,
-							2.286E+01F * m_nZoom / 100,
+							22.86F * m_nZoom / 100,
 							fyDpi
 						);
 					}
@@ -1615,7 +1615,7 @@ namespace JalvoRia.VBReport7
 						fBarHeight = m_ConvertUnits.ConvertUnit(
 							Unit.Millimeter,
 							nMilliUnit,
-							2.286E+01F * m_nZoom / 100,
+							22.86F * m_nZoom / 100,
 							fyDpi
 						);
 					}
@@ -1740,7 +1740,7 @@ namespace JalvoRia.VBReport7
 						fBarHeight = m_ConvertUnits.ConvertUnit(
 							Unit.Millimeter,
 							nMilliUnit,
-							2.286E+01F * m_nZoom / 100,
+							22.86F * m_nZoom / 100,
 							fyDpi
 						);
 					}
@@ -1875,7 +1875,7 @@ namespace JalvoRia.VBReport7
 						fBarHeight = m_ConvertUnits.ConvertUnit(
 							Unit.Millimeter,
 							nMilliUnit,
-							2.286E+01F * m_nZoom / 100,
+							22.86F * m_nZoom / 100,
 							fyDpi
 						);
 					}
@@ -2006,7 +2006,7 @@ namespace JalvoRia.VBReport7
 						fBarHeight = m_ConvertUnits.ConvertUnit(
 							Unit.Millimeter,
 							nMilliUnit,
-							3.18E+01F * m_nZoom / 100,
+							31.8F * m_nZoom / 100,
 							fyDpi
 						);
 					}
@@ -2987,7 +2987,7 @@ namespace JalvoRia.VBReport7
 					fPDFSize = fortFontSize * fPDFSizeBase;
 					fElement = 0.33F * m_nZoom / 100;
 					fHeight = m_fBarHeight != 0 ?
-						m_fBarHeight : 2.286E+01F * m_nZoom / 100;
+						m_fBarHeight : 22.86F * m_nZoom / 100;
 					if (m_bDrawMessage)
 					{
 						fHeight += fPDFSize + 0.3F * m_nZoom / 100;
@@ -3329,21 +3329,21 @@ namespace JalvoRia.VBReport7
 					CalcZoom(i, true);
 					break;
 				case BarCodeType.ITF6:
-					fZoomBase = 7.7724E+01F;
+					fZoomBase = 77.724F;
 					i = (int)((m_fBarWidth * 100) / fZoomBase);
 					if (i < 25) i = 25;
 					if (i > 120) i = 120;
 					CalcZoom(i, true);
 					break;
 				case BarCodeType.ITF14:
-					fZoomBase = 1.22428E+02F;
+					fZoomBase = 122.428F;
 					i = (int)((m_fBarWidth * 100) / fZoomBase);
 					if (i < 25) i = 25;
 					if (i > 120) i = 120;
 					CalcZoom(i, true);
 					break;
 				case BarCodeType.ITF16:
-					fZoomBase = 1.28524E+02F;
+					fZoomBase = 128.524F;
 					i = (int)((m_fBarWidth * 100) / fZoomBase);
 					if (i < 25) i = 25;
 					if (i > 120) i = 120;
