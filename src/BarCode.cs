@@ -2961,8 +2961,8 @@ namespace JalvoRia.VBReport7
 				fyDpi = m_fxDpi;
 			}
 			fElement = m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, m_fElement, fxDpi);
-			float fPDFSizeBase = 0, fPDFSize = 0;
-			float fortFontSize = 0;
+			float fPrintSize = 0, fActualFontSize = 0;
+			float fFontEmSize = 0;
 			switch (m_nType)
 			{
 				case BarCodeType.JAN13:
@@ -2982,15 +2982,15 @@ namespace JalvoRia.VBReport7
 						),
 						m_Font.Style
 					);
-					fortFontSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
-					fPDFSizeBase = m_ConvertUnits.ConvertFromFontSize(m_Font);
-					fPDFSize = fortFontSize * fPDFSizeBase;
+					fFontEmSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
+					fPrintSize = m_ConvertUnits.ConvertFromFontSize(m_Font);
+					fActualFontSize = fFontEmSize * fPrintSize;
 					fElement = 0.33F * m_nZoom / 100;
 					fHeight = m_fBarHeight != 0 ?
 						m_fBarHeight : 22.86F * m_nZoom / 100;
 					if (m_bDrawMessage)
 					{
-						fHeight += fPDFSize + 0.3F * m_nZoom / 100;
+						fHeight += fActualFontSize + 0.3F * m_nZoom / 100;
 					}
 					fWidth = m_nPatternSize * fElement;
 					break;
@@ -3016,15 +3016,15 @@ namespace JalvoRia.VBReport7
 							),
 							m_Font.Style
 						);
-					fortFontSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
-					fPDFSizeBase = m_ConvertUnits.ConvertFromFontSize(m_Font);
-					fPDFSize = fortFontSize * fPDFSizeBase;
+					fFontEmSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
+					fPrintSize = m_ConvertUnits.ConvertFromFontSize(m_Font);
+					fActualFontSize = fFontEmSize * fPrintSize;
 					fElement = 1.016F * m_nZoom / 100;
 					fHeight = m_fBarHeight != 0
 						? m_fBarHeight : 31.8F * m_nZoom / 100;
 					if (m_bDrawMessage)
 					{
-						fHeight += fPDFSize;
+						fHeight += fActualFontSize;
 					}
 					float fITFBearing = m_bBearer ? 4.8F * m_nZoom / 100 : 0;
 					float fITFBearingTop = fITFBearing;
@@ -3058,15 +3058,15 @@ namespace JalvoRia.VBReport7
 							),
 							m_Font.Style
 						);
-					fortFontSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
-					fPDFSizeBase = m_ConvertUnits.ConvertFromFontSize(m_Font);
-					fPDFSize = fortFontSize * fPDFSizeBase;
+					fFontEmSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
+					fPrintSize = m_ConvertUnits.ConvertFromFontSize(m_Font);
+					fActualFontSize = fFontEmSize * fPrintSize;
 					fWidth = ((m_nPatternSize - m_nGapCount) + (m_nWideBarCount * (m_fBarRatio - 1))) * fElement +
 						fActualQuiet * 2 + fActualCharGap * m_nGapCount;
 					fHeight = m_fBarHeight != 0 ? m_fBarHeight : Math.Max(5F, fWidth * 0.15F);
 					if (m_bDrawMessage)
 					{
-						fHeight += fPDFSize;
+						fHeight += fActualFontSize;
 					}
 					break;
 				case BarCodeType.Code39:
@@ -3096,15 +3096,15 @@ namespace JalvoRia.VBReport7
 						),
 						m_Font.Style
 					);
-					fortFontSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
-					fPDFSizeBase = m_ConvertUnits.ConvertFromFontSize(m_Font);
-					fPDFSize = fortFontSize * fPDFSizeBase;
+					fFontEmSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
+					fPrintSize = m_ConvertUnits.ConvertFromFontSize(m_Font);
+					fActualFontSize = fFontEmSize * fPrintSize;
 					fWidth = ((m_nPatternSize - m_nGapCount) + (m_nWideBarCount * (m_fBarRatio - 1))) * fElement +
 						fActualQuiet * 2 + fActualCharGap * m_nGapCount;
 					fHeight = m_fBarHeight != 0 ? m_fBarHeight : Math.Max(6.35F, fWidth * 0.15F);
 					if (m_bDrawMessage)
 					{
-						fHeight += fPDFSize;
+						fHeight += fActualFontSize;
 					}
 					break;
 				case BarCodeType.Code128:
@@ -3128,12 +3128,12 @@ namespace JalvoRia.VBReport7
 						),
 						m_Font.Style
 					);
-					fortFontSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
-					fPDFSizeBase = m_ConvertUnits.ConvertFromFontSize(m_Font);
-					fPDFSize = fortFontSize * fPDFSizeBase;
+					fFontEmSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
+					fPrintSize = m_ConvertUnits.ConvertFromFontSize(m_Font);
+					fActualFontSize = fFontEmSize * fPrintSize;
 					if (m_bDrawMessage)
 					{
-						fHeight += fPDFSize;
+						fHeight += fActualFontSize;
 					}
 					fQuiet = m_fQuiet == 0 ?
 						Math.Max(2.54F, fElement * 10) :
@@ -3225,12 +3225,12 @@ namespace JalvoRia.VBReport7
 						),
 						m_Font.Style
 					);
-					fortFontSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
-					fPDFSizeBase = m_ConvertUnits.ConvertFromFontSize(m_Font);
-					fPDFSize = fortFontSize * fPDFSizeBase;
+					fFontEmSize = m_ConvertUnits.ConvertUnit(Unit.Point, Unit.Millimeter, m_Font.Size, fyDpi);
+					fPrintSize = m_ConvertUnits.ConvertFromFontSize(m_Font);
+					fActualFontSize = fFontEmSize * fPrintSize;
 					if (m_bDrawMessage)
 					{
-						fHeight += fPDFSize * 2;
+						fHeight += fActualFontSize * 2;
 					}
 					fQuiet = m_fQuiet == 0 ?
 					Math.Max(2.54F, fElement * 10) :
