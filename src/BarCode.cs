@@ -3289,7 +3289,7 @@ namespace JalvoRia.VBReport7
 			float fZoomBase = 0;
 			int i = 100;
 			float fBarSize = m_fBarWidth;
-			float dCharGap = 0;
+			float fElement = 0;
 			float patternSize = 0;
 			float fxDpi = 0;
 			if (m_nRotate == Rotate.Rotate90 || m_nRotate == Rotate.Rotate270)
@@ -3375,31 +3375,31 @@ namespace JalvoRia.VBReport7
 					}
 					if (m_fQuiet == 0)
 					{
-						dCharGap = ((fBarSize) - 5.08F) / patternSize;
-						if (dCharGap < 0.254F) fBarSize -= 5.08F;
-						if (dCharGap >= 0.254F) patternSize += 20;
+						fElement = ((fBarSize) - 5.08F) / patternSize;
+						if (fElement < 0.254F) fBarSize -= 5.08F;
+						if (fElement >= 0.254F) patternSize += 20;
 					}
 					else
 					{
 						fBarSize -= (m_fQuiet * 2);
 					}
-					dCharGap = fBarSize / patternSize;
-					if (dCharGap <= 0) dCharGap = 0.191F;
+					fElement = fBarSize / patternSize;
+					if (fElement <= 0) fElement = 0.191F;
 					else if (m_nUnit == Unit.Pixel)
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, fxDpi) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, fxDpi) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
 						}
 					}
 					else
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, 96) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, 96) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
 						}
 					}
-					m_fElement = dCharGap;
+					m_fElement = fElement;
 					break;
 				case BarCodeType.Code39:
 					patternSize = m_nPatternSize - m_nGapCount + m_nWideBarCount * (m_fBarRatio - 1);
@@ -3413,31 +3413,31 @@ namespace JalvoRia.VBReport7
 					}
 					if (m_fQuiet == 0)
 					{
-						dCharGap = ((fBarSize) - 5.08F) / patternSize;
-						if (dCharGap < 0.254F) fBarSize -= 5.08F;
-						if (dCharGap >= 0.254F) patternSize += 20;
+						fElement = ((fBarSize) - 5.08F) / patternSize;
+						if (fElement < 0.254F) fBarSize -= 5.08F;
+						if (fElement >= 0.254F) patternSize += 20;
 					}
 					else
 					{
 						fBarSize -= (m_fQuiet * 2);
 					}
-					dCharGap = fBarSize / patternSize;
-					if (dCharGap <= 0) dCharGap = 0.191F;
+					fElement = fBarSize / patternSize;
+					if (fElement <= 0) fElement = 0.191F;
 					else if (m_nUnit == Unit.Pixel)
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, fxDpi) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, fxDpi) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
 						}
 					}
 					else
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, 96) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, 96) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
 						}
 					}
-					m_fElement = dCharGap;
+					m_fElement = fElement;
 					break;
 				case BarCodeType.Code128:
 				case BarCodeType.EAN128:
@@ -3445,76 +3445,76 @@ namespace JalvoRia.VBReport7
 					patternSize = m_nPatternSize;
 					if (m_fQuiet == 0)
 					{
-						dCharGap = ((fBarSize) - 5.08F) / patternSize;
-						if (dCharGap < 0.254F) fBarSize -= 5.08F;
-						if (dCharGap >= 0.254F) patternSize += 20;
+						fElement = ((fBarSize) - 5.08F) / patternSize;
+						if (fElement < 0.254F) fBarSize -= 5.08F;
+						if (fElement >= 0.254F) patternSize += 20;
 					}
 					else
 					{
 						fBarSize -= (m_fQuiet * 2);
 					}
-					dCharGap = fBarSize / patternSize;
-					if (dCharGap <= 0) dCharGap = 0.191F;
+					fElement = fBarSize / patternSize;
+					if (fElement <= 0) fElement = 0.191F;
 					else if (m_nUnit == Unit.Pixel)
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, fxDpi) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, fxDpi) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
 						}
 					}
 					else
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, 96) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, 96) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
 						}
 					}
-					m_fElement = dCharGap;
+					m_fElement = fElement;
 					break;
 				case BarCodeType.QRCode:
 					if (m_fQuiet != 0)
-						dCharGap = (fBarSize - m_fQuiet * 2) / m_PatternSize.Width;
+						fElement = (fBarSize - m_fQuiet * 2) / m_PatternSize.Width;
 					else
-						dCharGap = fBarSize / (m_PatternSize.Width + 8);
-					if (dCharGap <= 0) dCharGap = 0.191F;
+						fElement = fBarSize / (m_PatternSize.Width + 8);
+					if (fElement <= 0) fElement = 0.191F;
 					else if (m_nUnit == Unit.Pixel)
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, fxDpi) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, fxDpi) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
 						}
 					}
 					else
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, 96) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, 96) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
 						}
 					}
-					m_fElement = dCharGap;
+					m_fElement = fElement;
 					break;
 				case BarCodeType.PDF417:
 					if (m_fQuiet != 0)
-						dCharGap = (fBarSize - m_fQuiet * 2) / m_PatternSize.Width;
+						fElement = (fBarSize - m_fQuiet * 2) / m_PatternSize.Width;
 					else
 						//2003/04/26  PDF417 Quiet初期値を8倍から2倍に変更
-						dCharGap = (fBarSize - 5.08F) / m_PatternSize.Width;
-					if (dCharGap <= 0) dCharGap = 0.191F;
+						fElement = (fBarSize - 5.08F) / m_PatternSize.Width;
+					if (fElement <= 0) fElement = 0.191F;
 					else if (m_nUnit == Unit.Pixel)
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, fxDpi) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, fxDpi) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, fxDpi);
 						}
 					}
 					else
 					{
-						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, dCharGap, 96) < 1)
+						if (m_ConvertUnits.ConvertUnit(Unit.Millimeter, Unit.Pixel, fElement, 96) < 1)
 						{
-							dCharGap = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
+							fElement = m_ConvertUnits.ConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96);
 						}
 					}
-					m_fElement = dCharGap;
+					m_fElement = fElement;
 					break;
 			}
 			barCodeErrorNo = nErrorNo;
