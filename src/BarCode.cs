@@ -1247,7 +1247,7 @@ namespace JalvoRia.VBReport7
 			if (m_nUnit != Unit.Pixel)
 				fHeight = m_BarCodeSize.Height;
 			else
-				fHeight = GetBarCodeSize2().Height;
+				fHeight = GetPixelBarCodeSize().Height;
 			if (unit != Unit.Millimeter)
 				fHeight = m_ConvertUnits.ConvertUnit(
 					Unit.Millimeter,
@@ -1264,7 +1264,7 @@ namespace JalvoRia.VBReport7
 			if (m_nUnit != Unit.Pixel)
 				fWidth = m_BarCodeSize.Width;
 			else
-				fWidth = GetBarCodeSize2().Width;
+				fWidth = GetPixelBarCodeSize().Width;
 			if (unit != Unit.Millimeter)
 				fWidth = m_ConvertUnits.ConvertUnit(
 					Unit.Millimeter,
@@ -1283,7 +1283,7 @@ namespace JalvoRia.VBReport7
 					m_ConvertUnits.ConvertUnit(Unit.Millimeter, nUnit, m_BarCodeSize.Height, fyDpi)
 				);
 		}
-		private SizeF GetBarCodeSize2()
+		private SizeF GetPixelBarCodeSize()
 		{
 			int i = 0, j, nQuietSize = 0;
 			float fITFBearer = 0;
