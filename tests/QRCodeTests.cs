@@ -52,7 +52,7 @@ namespace JalvoRia.VBReport7.Tests
 			Assert.Equal("日本語\\テキスト", result.Text);
 		}
 
-		//shared/facts/qr-model1.md 9.1 (1 バイトモード 16 文字: 1-M は 14 文字まで、2-M)
+		//モデル1 の例: 2-M、マスク 101 (1 バイトモード 16 文字: 1-M は 14 文字まで)
 		[Fact]
 		public void Model1TestVectorIsReproducedModuleForModule()
 		{
